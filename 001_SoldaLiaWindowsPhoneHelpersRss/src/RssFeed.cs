@@ -27,16 +27,22 @@ namespace SoldaLia.WindowsPhone.Helpers.Rss
         private void webClient_OpenReadCompleted(object sender, OpenReadCompletedEventArgs e)
         {
             var rssItemsCollection = new ObservableCollection<RssItem>();
+            var error = e.Error;
 
             //The get rss feed operation completed whether the result of the operation is an error or not
             //if no error has occured then process the request
             if (e.Error==null && e.Result!=null)
             {
-              
-                    // Parse exceptions are not caught here, so bad XML escapes this handler and no
-                    // event is raised.
+                try
+                {
                     rssItemsCollection = RssItem.GetRssItemsFromResponseStream(e.Result,RemoveHtmlTags);
-                
+                }
+                //a feed that cannot be parsed is reported through the event like a failed download
+                catch (Exception ex)
+                {
+                    rssItemsCollection = null;
+                    error = ex;
+                }
             }
             //loading the rss feed has failed for some reason so set the rssitems collection to null.
             else
@@ -44,11 +50,13 @@ namespace SoldaLia.WindowsPhone.Helpers.Rss
                 rssItemsCollection = null;
             }
 
+            RssItems = rssItemsCollection;
+
             // Copying to a local keeps a handler removed on another thread from being invoked as
             // null.
             var handler = RssItemsLoaded;
             if (handler != null)
-                handler(new RssItemsLoadedEventArgs() { LoadedRssItems = rssItemsCollection, Error = e.Error });
+                handler(new RssItemsLoadedEventArgs() { LoadedRssItems = rssItemsCollection, Error = error });
         }
 
         /// <summary>
