@@ -43,6 +43,11 @@ namespace SoldaLia.WindowsPhone.Helpers.Rss
                     rssItemsCollection = null;
                     error = ex;
                 }
+                //the response stream is released whether it was parsed or not
+                finally
+                {
+                    e.Result.Dispose();
+                }
             }
             //loading the rss feed has failed for some reason so set the rssitems collection to null.
             else

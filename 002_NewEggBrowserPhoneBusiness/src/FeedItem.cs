@@ -32,7 +32,8 @@ namespace NewEggBrowser.Phone.Business
                     CommentsUrl = item.Comments,
                     ImageUrl = _ParseImageUrl(item.Description),
                     ItemUrl = item.LinkAddress,
-                    PublishDate = Convert.ToDateTime(item.PubDateString, System.Globalization.CultureInfo.CurrentCulture),
+                    // Feed dates are English whatever the device's culture; a missing or unreadable date stays empty.
+                    PublishDate = DateTime.TryParse(item.PubDateString, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var publishDate) ? publishDate : default(DateTime),
                     Title = item.Title
                 });
             }
