@@ -58,18 +58,18 @@ namespace SoldaLia.WindowsPhone.Helpers.Rss
 
             // Matches "item" elements at any depth, in document order. Names are matched without a
             // namespace, so namespaced elements are skipped.
-            var rssItems = from items in xmlFeed.Descendants("item")
+            var rssItems = from item in xmlFeed.Descendants("item")
                            select new RssItem
                            {
                                // A missing element becomes an empty string rather than null, so
                                // consumers never see null fields.
-                               Title = items.Element("title") == null ? string.Empty : items.Element("title").Value,
-                               LinkAddress = items.Element("link") == null ? string.Empty : items.Element("link").Value,
-                               Guid = items.Element("guid") == null ? string.Empty : items.Element("guid").Value,
-                               PubDate = items.Element("pubDate") == null ? string.Empty : items.Element("pubDate").Value,
-                               PubDateString = items.Element("pubDate") == null ? string.Empty : items.Element("pubDate").Value,
-                               Description = items.Element("description") == null ? string.Empty : items.Element("description").Value,
-                               Comments = items.Element("comments") == null ? string.Empty : items.Element("comments").Value,  
+                               Title = item.Element("title") == null ? string.Empty : item.Element("title").Value,
+                               LinkAddress = item.Element("link") == null ? string.Empty : item.Element("link").Value,
+                               Guid = item.Element("guid") == null ? string.Empty : item.Element("guid").Value,
+                               PubDate = item.Element("pubDate") == null ? string.Empty : item.Element("pubDate").Value,
+                               PubDateString = item.Element("pubDate") == null ? string.Empty : item.Element("pubDate").Value,
+                               Description = item.Element("description") == null ? string.Empty : item.Element("description").Value,
+                               Comments = item.Element("comments") == null ? string.Empty : item.Element("comments").Value,  
                            };
 
             var collection = new ObservableCollection<RssItem>();
